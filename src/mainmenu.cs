@@ -149,7 +149,6 @@ public class mainmenu : MonoBehaviour
 
 	void Start ()
 	{
-      PlayerPrefs.DeleteAll();
 		
 		tmscore =PlayerPrefs.GetInt("totalscore");
 		tmTotalScore.text = "总 分\n"+tmscore.ToString();
@@ -199,6 +198,7 @@ public class mainmenu : MonoBehaviour
 		string btnName = source.TouchCollider.name;
 		if(!isLoading && !isAnimat) {
 			isLoading = true;
+			selectedLevel = System.Array.IndexOf(levels, source.TouchCollider.gameObject);
 			Show_PopUp(popupLoading);
 			goLevelSelUI.SetActive(false);
 			Show_PopUp(popupLoading);
