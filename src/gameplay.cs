@@ -268,7 +268,7 @@ public class gameplay : MonoBehaviour
 	{
 		showLoading();
 		yield return new WaitForSeconds(1f);
-		SceneManager.LoadScene("menu");
+		SceneManager.LoadScene("gameplay");
 	}
 
 	private IEnumerator WaitForGameOver()
