@@ -201,9 +201,13 @@ public class Car : MonoBehaviour
 			steeringInput = (0f - (objStrControl.wheelAngle / 100f)) * (PlayerPrefs.GetFloat("SteeringSensitivity") * 0.25f);
 		}
 		// motorInput moves by motorInputIncr per step (0.01, so about 100 steps from 0 to 1),
-		// toward +1 in forward gear or -1 in reverse. When not accelerating, motorInput is left as
-		// is and motorSpeed drifts toward zero, by 0.1 per step when positive and 0.05 when
+		// toward +1 in forward gear or -1 in reverse. When not accelerating, motorInput drops to
+		// zero and motorSpeed drifts toward zero, by 0.1 per step when positive and 0.05 when
 		// negative.
+		if (!objControls.isAccelerate)
+		{
+			motorInput = 0f;
+		}
 		if (objControls.isAccelerate)
 		{
 			if (controls.isGearFwd && motorInput <= 1f)
