@@ -120,7 +120,9 @@ namespace UnityEngine
 			}
 		}
 
-		static Vector3 Wrap(Vector3 e) => new Vector3(Mathf.Repeat(e.x, 360), Mathf.Repeat(e.y, 360), Mathf.Repeat(e.z, 360));
+		static Vector3 Wrap(Vector3 e) => new Vector3(Wrap(e.x), Wrap(e.y), Wrap(e.z));
+
+		static float Wrap(float angle) => Mathf.Repeat(angle, 360) % 360;
 	}
 
 	public static class Mathf
