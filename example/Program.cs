@@ -107,8 +107,9 @@ public static class Program
 	static GameObject Find(string name)
 	{
 		GameObject go = Engine.Find(name, true);
-		if (go == null || !go.activeInHierarchy) Console.WriteLine(name + (go == null ? " is not found" : " is hidden"));
-		return go != null && go.activeInHierarchy ? go : null;
+		if (go != null && go.activeInHierarchy) return go;
+		Console.WriteLine(name + (go == null ? " is not found" : " is hidden"));
+		return null;
 	}
 
 	static bool Press(GameObject go, bool down)

@@ -165,15 +165,13 @@ namespace UnityEngine
 
 		// A contact between a and b: message is OnTriggerEnter, OnTriggerExit, OnCollisionEnter or
 		// OnCollisionExit. Each side gets the other's Collider, or a Collision naming the other with
-		// one contact point halfway between them.
-		public static bool Contact(GameObject a, GameObject b, string message)
+		// one contact point halfway between them. The host reports contacts of active objects only.
+		public static void Contact(GameObject a, GameObject b, string message)
 		{
-			if (!a.activeInHierarchy || !b.activeInHierarchy) return false;
 			Vector3 point = (a.transform.position + b.transform.position) * 0.5f;
 			foreach ((GameObject self, GameObject other) in new[] { (a, b), (b, a) })
 				Send(self, message, message.StartsWith("OnTrigger") ? (object)other.GetComponent<Collider>()
 					: new Collision { gameObject = other, contacts = new[] { new ContactPoint { point = point } } });
-			return true;
 		}
 	}
 }
