@@ -196,9 +196,10 @@ public class mainmenu : MonoBehaviour
 	
 	public void processButtonsLevelUp(ObserverTouch source) {
 		string btnName = source.TouchCollider.name;
-		if(!isLoading && !isAnimat) {
+		int level = System.Array.IndexOf(levels, source.TouchCollider.gameObject);
+		if(!isLoading && !isAnimat && CommonFunctions.getGameDictionaryData("level"+level+"player"+selectedCar+"locked") != "yes") {
 			isLoading = true;
-			selectedLevel = System.Array.IndexOf(levels, source.TouchCollider.gameObject);
+			selectedLevel = level;
 			Show_PopUp(popupLoading);
 			goLevelSelUI.SetActive(false);
 			Show_PopUp(popupLoading);

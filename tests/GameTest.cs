@@ -66,8 +66,13 @@ public abstract class GameTest : IDisposable
 		Run("tap btnGo", "wait 2");
 	}
 
+	// Unlocks level (1 to 30) for the truck, as clearing the level before it does.
+	protected static void Unlock(int level, int truck = 0) =>
+		CommonFunctions.changeGameDictionary("level" + (level - 1) + "player" + truck + "locked", "no");
+
 	protected static void Play(int level = 1, int truck = 0)
 	{
+		Unlock(level, truck);
 		ToLevels(truck);
 		Run("tap btnLevel" + level, "wait 2.2");
 	}

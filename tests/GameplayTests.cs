@@ -21,6 +21,7 @@ public class GameplayTests : GameTest
 		Play(11);
 		Assert.True(Active("levelprops_10to19") && Active("trains1") && Active("trains2"));
 		Assert.False(Active("levelprops_0to9") || Active("trains3") || Active("trains4"));
+		Unlock(21);
 		Run("enter Player0 finish", "tap btnLCLevels", "wait 2.2", "tap btnLevel21", "wait 2.2");
 		Assert.True(Active("levelprops_20to29"));
 		Assert.False(Active("trains1") || Active("trains2") || Active("trains3") || Active("trains4"));
@@ -189,6 +190,7 @@ public class GameplayTests : GameTest
 		Assert.True(Active("level2") && !Active("popupLevelCleared"));
 		Run("enter Player0 finish", "tap btnLCLevels", "wait 2.2");
 		Assert.True(Active("LevelSelUI"));
+		Unlock(30);
 		Run("tap btnLevel30", "wait 2.2", "enter Player0 finish", "tap btnLCNext", "wait 1.1");
 		Assert.True(Active("popupGameEnd") && Active("level30"));
 	}

@@ -146,9 +146,12 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void M9_PickLevel_LoadsTheTappedLevelAfterTwoSeconds()
+	public void M9_PickLevel_LoadsTheTappedLevelAfterTwoSeconds_NotALockedOne()
 	{
 		ToLevels();
+		Run("tap btnLevel3", "wait 2.2");
+		Assert.True(Application.loadedLevelName == "menu" && Active("LevelSelUI") && !Active("popupLoading"));
+		Unlock(3);
 		Run("tap btnLevel3", "wait 1.9");
 		Assert.True(Active("popupLoading"));
 		Assert.Equal("menu", Application.loadedLevelName);
