@@ -319,15 +319,15 @@ public class gameplay : MonoBehaviour
 		{
 			num3 = num;
 		}
-		else if ((int)objControls.tsTotalTime.TotalSeconds > num2 + (int)((float)num2 * 0.05f))
+		else if ((int)objControls.tsTotalTime.TotalSeconds < num2 - (int)((float)num2 * 0.15f))
 		{
 			num3 = num + (int)((float)num * 0.75f);
 		}
-		else if ((int)objControls.tsTotalTime.TotalSeconds > num2 + (int)((float)num2 * 0.1f))
+		else if ((int)objControls.tsTotalTime.TotalSeconds < num2 - (int)((float)num2 * 0.1f))
 		{
 			num3 = num + (int)((float)num * 0.65f);
 		}
-		else if ((int)objControls.tsTotalTime.TotalSeconds > num2 + (int)((float)num2 * 0.15f))
+		else if ((int)objControls.tsTotalTime.TotalSeconds < num2 - (int)((float)num2 * 0.05f))
 		{
 			num3 = num + (int)((float)num * 0.55f);
 		}

@@ -98,9 +98,9 @@ public class GameplayTests : GameTest
 		Assert.True(gameplay.isGameStopped && Active("popupLevelCleared"));
 		Assert.False(Get<controls>("controlsUI").stopWatch.IsRunning || Get<controls>("controlsUI").auEngine.isPlaying);
 		Assert.Equal("时间\n00:00", Text("popupLevelCleared/tmTime"));
-		Assert.Equal("关卡 分数\n1150", Text("popupLevelCleared/tmLevelScore"));
-		Assert.Equal("总计 分数\n1150", Text("popupLevelCleared/tmTotalScore"));
-		Assert.Equal(1150, PlayerPrefs.GetInt("totalscore"));
+		Assert.Equal("关卡 分数\n1750", Text("popupLevelCleared/tmLevelScore"));
+		Assert.Equal("总计 分数\n1750", Text("popupLevelCleared/tmTotalScore"));
+		Assert.Equal(1750, PlayerPrefs.GetInt("totalscore"));
 		Assert.Equal("no", PlayerPrefs.GetString("level1player0locked"));
 		Assert.Equal("yes", CommonFunctions.getGameDictionaryData("level1player1locked"));
 		Assert.Equal("matLightRed", Material("endLight3"));
@@ -109,18 +109,22 @@ public class GameplayTests : GameTest
 	}
 
 	[Fact]
-	public void G5_Score_UnderAndOverTheLevelTime_WithTheTruckBonus_AddsUp()
+	public void G5_Score_FasterUnderTheLevelTime_EarnsMore_WithTheTruckBonus_AddsUp()
 	{
+		// Level 1 with truck 4: 35 s and 1800 points; under 30 s +75%, 32 s +65%, 34 s +55%, else +15%.
 		Play(1, 4);
 		Run("enter Player4 finish");
-		Assert.Equal("关卡 分数\n2070", Text("popupLevelCleared/tmLevelScore"));
-		Run("tap btnLCRestart", "wait 1.1");
-		controls control = Get<controls>("controlsUI");
-		control.stopWatch.Stop();
-		control.tsTotalTime = TimeSpan.FromSeconds(35);
-		Run("enter Player4 finish");
-		Assert.Equal("关卡 分数\n1800", Text("popupLevelCleared/tmLevelScore"));
-		Assert.Equal("总计 分数\n3870", Text("popupLevelCleared/tmTotalScore"));
+		Assert.Equal("关卡 分数\n3150", Text("popupLevelCleared/tmLevelScore"));
+		foreach ((int seconds, int score) in new[] { (31, 2970), (33, 2790), (34, 2070), (35, 1800) })
+		{
+			Run("tap btnLCRestart", "wait 1.1");
+			controls control = Get<controls>("controlsUI");
+			control.stopWatch.Stop();
+			control.tsTotalTime = TimeSpan.FromSeconds(seconds);
+			Run("enter Player4 finish");
+			Assert.Equal("关卡 分数\n" + score, Text("popupLevelCleared/tmLevelScore"));
+		}
+		Assert.Equal("总计 分数\n12780", Text("popupLevelCleared/tmTotalScore"));
 	}
 
 	[Fact]
@@ -137,7 +141,7 @@ public class GameplayTests : GameTest
 		Run("tap btnUnlockTruckYes", "wait 0.3");
 		Assert.False(Active("popupUnlockTruck"));
 		Assert.True(Active("popupLevelCleared"));
-		Assert.Equal("关卡 分数\n1150", Text("popupLevelCleared/tmLevelScore"));
+		Assert.Equal("关卡 分数\n1750", Text("popupLevelCleared/tmLevelScore"));
 	}
 
 	[Fact]
@@ -170,7 +174,7 @@ public class GameplayTests : GameTest
 		Play();
 		Run("enter Player0 finish", "exit Player0/exitcollider road", "hit Player0 obstacle", "wait 3.5");
 		Assert.False(Active("popupLevelFailed") || Get<controls>("controlsUI").auCollision.isPlaying);
-		Assert.Equal(1150, PlayerPrefs.GetInt("totalscore"));
+		Assert.Equal(1750, PlayerPrefs.GetInt("totalscore"));
 		Run("tap btnLCRestart", "wait 1.1", "hit Player0 obstacle", "enter Player0 finish", "wait 3.5");
 		Assert.False(Active("popupLevelCleared"));
 		Assert.Equal(2, log.ToString().Split("失败").Length);

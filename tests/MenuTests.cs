@@ -22,7 +22,7 @@ public class MenuTests : GameTest
 		Run("tap btnSound");
 		Play(1, 2);
 		Run("enter Player2 finish", "tap btnLCLevels", "wait 2.2");
-		Assert.Equal("总 分\n1380", Text("tmTotalScore"));
+		Assert.Equal("总 分\n2100", Text("tmTotalScore"));
 		Assert.Equal("matsoundoff", Material("btnSound/img"));
 		Run("tap btnLevel2", "wait 2.2");
 		Assert.True(Active("Player2"));
