@@ -345,7 +345,7 @@ public class Car : MonoBehaviour
 		if (!gameplay.isGameStopped && collision.gameObject.tag == "Over")
 		{
 			objControls.auCollision.Play();
-			objGamePlay.showlevelfaied();
+			objGamePlay.showLevelFailed();
 			// The explosion spawns at the first contact point facing straight down, and the camera
 			// moves to that point plus (1, 8, 2) with the same downward rotation.
 			ContactPoint contactPoint = collision.contacts[0];
@@ -358,7 +358,7 @@ public class Car : MonoBehaviour
 			maincam.transform.position = point;
 			maincam.transform.rotation = rotation;
 			// The coroutine is started by name, so the method must stay named cam; it calls
-			// showlevelfaied a second time, three seconds after the immediate call above.
+			// showLevelFailed a second time, three seconds after the immediate call above.
 			StartCoroutine("cam");
 		}
 	}
@@ -366,6 +366,6 @@ public class Car : MonoBehaviour
 	private IEnumerator cam()
 	{
 		yield return new WaitForSeconds(3f);
-		objGamePlay.showlevelfaied();
+		objGamePlay.showLevelFailed();
 	}
 }

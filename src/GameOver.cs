@@ -31,7 +31,7 @@ public class GameOver : MonoBehaviour {
         {
             Debug.Log("game failed");
             Debug.Log("失败");
-            objGame.showlevelfaied();
+            objGame.showLevelFailed();
            
         }
     }
@@ -43,7 +43,7 @@ public class GameOver : MonoBehaviour {
         }
         if (other.gameObject.name == "exitcollider")
         {
-            objGame.showlevelfaied();
+            objGame.showLevelFailed();
         }
     }
 

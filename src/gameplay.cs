@@ -75,7 +75,7 @@ public class gameplay : MonoBehaviour
 
 	public GameObject Train_obj4;
 
-	private Train_Move ObjTrain;
+	private Train_Move objTrain;
 
 	private Train_Move objTrain2;
 
@@ -102,7 +102,7 @@ public class gameplay : MonoBehaviour
 		objControls = GameObject.Find("controlsUI").GetComponent<controls>();
 		levels[mainmenu.selectedLevel].SetActive(true);
 		Trucks[mainmenu.selectedCar].SetActive(true);
-		ObjTrain = GameObject.Find("train_enginecar").GetComponent<Train_Move>();
+		objTrain = GameObject.Find("train_enginecar").GetComponent<Train_Move>();
 		objTrain2 = GameObject.Find("train_enginecar2").GetComponent<Train_Move>();
 		Time.timeScale = 1f;
 	}
@@ -133,8 +133,7 @@ public class gameplay : MonoBehaviour
 			Train_obj3.SetActive(false);
 			Train_obj4.SetActive(false);
 		}
-		ObserverCollider[] array = allColliders;
-		foreach (ObserverCollider observerCollider in array)
+		foreach (ObserverCollider observerCollider in allColliders)
 		{
 			observerCollider.TouchDown += processButtonsDown;
 			observerCollider.TouchUp += processButtonsUp;
@@ -144,9 +143,9 @@ public class gameplay : MonoBehaviour
 		Trucks[mainmenu.selectedCar].transform.position = StartPos;
 		Trucks[mainmenu.selectedCar].transform.rotation = GameObject.Find("level" + (mainmenu.selectedLevel + 1) + "/_startpos").transform.localRotation;
 		SmoothFollow.target = Trucks[mainmenu.selectedCar].transform;
-		GameObject gameObject = GameObject.Find("level" + (mainmenu.selectedLevel + 1) + "/endpos").gameObject;
-		finishPos.transform.position = gameObject.transform.position;
-		finishPos.transform.rotation = gameObject.transform.rotation;
+		GameObject endPos = GameObject.Find("level" + (mainmenu.selectedLevel + 1) + "/endpos");
+		finishPos.transform.position = endPos.transform.position;
+		finishPos.transform.rotation = endPos.transform.rotation;
 	}
 
 	private void animPunchScale(GameObject go, float scalevalue)
@@ -165,9 +164,7 @@ public class gameplay : MonoBehaviour
 	{
 		if (!isLoading)
 		{
-			GameObject gameObject = source.TouchCollider.gameObject;
-			string name = source.TouchCollider.name;
-			animPunchScale(gameObject, 0.5f);
+			animPunchScale(source.TouchCollider.gameObject, 0.5f);
 			auButton.Play();
 		}
 	}
@@ -287,61 +284,60 @@ public class gameplay : MonoBehaviour
 		ADController.instance.ShowChaPing();
 		objControls.stopWatch.Stop();
 		objControls.AllSoundOFF();
-		int num = 0;
-		int num2 = int.Parse(CommonFunctions.getGameDictionaryData("level" + mainmenu.selectedLevel + "time"));
-		num = int.Parse(CommonFunctions.getGameDictionaryData("level" + mainmenu.selectedLevel + "score"));
+		int levelTime = int.Parse(CommonFunctions.getGameDictionaryData("level" + mainmenu.selectedLevel + "time"));
+		int levelScore = int.Parse(CommonFunctions.getGameDictionaryData("level" + mainmenu.selectedLevel + "score"));
 		if (mainmenu.selectedCar == 0)
 		{
-			num2 += 2;
+			levelTime += 2;
 		}
 		else if (mainmenu.selectedCar == 1)
 		{
-			num2 += 4;
-			num += 100;
+			levelTime += 4;
+			levelScore += 100;
 		}
 		else if (mainmenu.selectedCar == 2)
 		{
-			num2 += 6;
-			num += 200;
+			levelTime += 6;
+			levelScore += 200;
 		}
 		else if (mainmenu.selectedCar == 3)
 		{
-			num2 += 8;
-			num += 400;
+			levelTime += 8;
+			levelScore += 400;
 		}
 		else if (mainmenu.selectedCar == 4)
 		{
-			num2 += 10;
-			num += 800;
+			levelTime += 10;
+			levelScore += 800;
 		}
-		int num3;
-		if ((int)objControls.tsTotalTime.TotalSeconds >= num2)
+		int score;
+		if ((int)objControls.tsTotalTime.TotalSeconds >= levelTime)
 		{
-			num3 = num;
+			score = levelScore;
 		}
-		else if ((int)objControls.tsTotalTime.TotalSeconds < num2 - (int)((float)num2 * 0.15f))
+		else if ((int)objControls.tsTotalTime.TotalSeconds < levelTime - (int)(levelTime * 0.15f))
 		{
-			num3 = num + (int)((float)num * 0.75f);
+			score = levelScore + (int)(levelScore * 0.75f);
 		}
-		else if ((int)objControls.tsTotalTime.TotalSeconds < num2 - (int)((float)num2 * 0.1f))
+		else if ((int)objControls.tsTotalTime.TotalSeconds < levelTime - (int)(levelTime * 0.1f))
 		{
-			num3 = num + (int)((float)num * 0.65f);
+			score = levelScore + (int)(levelScore * 0.65f);
 		}
-		else if ((int)objControls.tsTotalTime.TotalSeconds < num2 - (int)((float)num2 * 0.05f))
+		else if ((int)objControls.tsTotalTime.TotalSeconds < levelTime - (int)(levelTime * 0.05f))
 		{
-			num3 = num + (int)((float)num * 0.55f);
+			score = levelScore + (int)(levelScore * 0.55f);
 		}
 		else
 		{
-			num3 = num + (int)((float)num * 0.15f);
+			score = levelScore + (int)(levelScore * 0.15f);
 		}
 		if (!PlayerPrefs.HasKey("totalscore"))
 		{
-			PlayerPrefs.SetInt("totalscore", num3);
+			PlayerPrefs.SetInt("totalscore", score);
 		}
 		else
 		{
-			PlayerPrefs.SetInt("totalscore", PlayerPrefs.GetInt("totalscore") + num3);
+			PlayerPrefs.SetInt("totalscore", PlayerPrefs.GetInt("totalscore") + score);
 		}
 		reportScore = PlayerPrefs.GetInt("totalscore");
 		allBtns.SetActive(false);
@@ -351,12 +347,12 @@ public class gameplay : MonoBehaviour
 		}
 		popupLevelCleared.SetActive(true);
 		popupLevelCleared.transform.Find("tmTime").GetComponent<TextMesh>().text = "时间\n" + objControls.dispTime.text;
-		popupLevelCleared.transform.Find("tmLevelScore").GetComponent<TextMesh>().text = "关卡 分数\n" + num3;
+		popupLevelCleared.transform.Find("tmLevelScore").GetComponent<TextMesh>().text = "关卡 分数\n" + score;
 		popupLevelCleared.transform.Find("tmTotalScore").GetComponent<TextMesh>().text = "总计 分数\n" + reportScore;
-		iTween.ScaleTo(popupLevelCleared, iTween.Hash("y", 1, "delay", 0.5f, "easetype", iTween.EaseType.linear, "ignoretimescale", true, "oncomplete", "showAds", "oncompletetarget", base.gameObject));
+		iTween.ScaleTo(popupLevelCleared, iTween.Hash("y", 1, "delay", 0.5f, "easetype", iTween.EaseType.linear, "ignoretimescale", true, "oncomplete", "showAds", "oncompletetarget", gameObject));
 	}
 
-	public void showlevelfaied()
+	public void showLevelFailed()
 	{
 		if (!isGameStopped)
 		{
@@ -370,7 +366,7 @@ public class gameplay : MonoBehaviour
 			popupLevelFailed.transform.Find("tmTime").GetComponent<TextMesh>().text = "\n" + objControls.dispTime.text;
 			popupLevelFailed.transform.Find("tmLevelScore").GetComponent<TextMesh>().text = "\n" + 0;
 			popupLevelFailed.transform.Find("tmTotalScore").GetComponent<TextMesh>().text = "\n" + PlayerPrefs.GetInt("totalscore");
-			iTween.ScaleTo(popupLevelFailed, iTween.Hash("y", 1, "time", 2.2f, "delay", 2f, "easetype", iTween.EaseType.linear, "ignoretimescale", true, "oncomplete", "showAds", "oncompletetarget", base.gameObject));
+			iTween.ScaleTo(popupLevelFailed, iTween.Hash("y", 1, "time", 2.2f, "delay", 2f, "easetype", iTween.EaseType.linear, "ignoretimescale", true, "oncomplete", "showAds", "oncompletetarget", gameObject));
 		}
 	}
 
@@ -399,7 +395,7 @@ public class gameplay : MonoBehaviour
 
 	public void Hide_PopUp(GameObject hide)
 	{
-		iTween.ScaleTo(hide, iTween.Hash("y", 0, "time", 0.2f, "easetype", iTween.EaseType.linear, "ignoretimescale", true, "oncomplete", "doDisable", "oncompleteparams", hide, "oncompletetarget", base.gameObject));
+		iTween.ScaleTo(hide, iTween.Hash("y", 0, "time", 0.2f, "easetype", iTween.EaseType.linear, "ignoretimescale", true, "oncomplete", "doDisable", "oncompleteparams", hide, "oncompletetarget", gameObject));
 	}
 
 	private void doDisable(GameObject go)
