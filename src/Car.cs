@@ -92,7 +92,7 @@ public class Car : MonoBehaviour
 
 	private int TruckUnlockValue;
 
-	private mainmenu objmaenu;
+	private mainmenu objMenu;
 
 	private void Awake()
 	{
@@ -118,11 +118,11 @@ public class Car : MonoBehaviour
 		GetComponent<Rigidbody>().centerOfMass = centerOfMass;
 		if (frontWheelDrive)
 		{
-			scriptWheelFL.driven = (scriptWheelFR.driven = true);
+			scriptWheelFL.driven = scriptWheelFR.driven = true;
 		}
 		if (rearWheelDrive)
 		{
-			scriptWheelBL.driven = (scriptWheelBR.driven = true);
+			scriptWheelBL.driven = scriptWheelBR.driven = true;
 		}
 	}
 
@@ -144,7 +144,7 @@ public class Car : MonoBehaviour
 		{
 			if (PlayerPrefs.GetInt("GameControl") == 2)
 			{
-				steeringInput = (0f - (objStrControl.wheelAngle / 100f)) * (PlayerPrefs.GetFloat("SteeringSensitivity") * 0.5f);
+				steeringInput = -(objStrControl.wheelAngle / 100f) * (PlayerPrefs.GetFloat("SteeringSensitivity") * 0.5f);
 			}
 			else
 			{
@@ -159,7 +159,7 @@ public class Car : MonoBehaviour
 				// releasing the button eases it back toward zero at the same rate.
 				if (steeringInput >= -1f)
 				{
-					steeringInput += Time.deltaTime * (0f - steeringInputIncr) * PlayerPrefs.GetFloat("SteeringSensitivity");
+					steeringInput += Time.deltaTime * -steeringInputIncr * PlayerPrefs.GetFloat("SteeringSensitivity");
 				}
 			}
 			else if (steeringInput < 0f)
@@ -175,7 +175,7 @@ public class Car : MonoBehaviour
 			}
 			else if (steeringInput > 0f)
 			{
-				steeringInput += Time.deltaTime * (0f - steeringInputIncr) * PlayerPrefs.GetFloat("SteeringSensitivity");
+				steeringInput += Time.deltaTime * -steeringInputIncr * PlayerPrefs.GetFloat("SteeringSensitivity");
 			}
 		}
 		else if (PlayerPrefs.GetInt("GameControl") == 1)
@@ -198,7 +198,7 @@ public class Car : MonoBehaviour
 		{
 			// The wheel's sign is flipped: a wheelAngle of 100 with sensitivity 1 gives
 			// steeringInput -(100/100) × 0.25 = -0.25.
-			steeringInput = (0f - (objStrControl.wheelAngle / 100f)) * (PlayerPrefs.GetFloat("SteeringSensitivity") * 0.25f);
+			steeringInput = -(objStrControl.wheelAngle / 100f) * (PlayerPrefs.GetFloat("SteeringSensitivity") * 0.25f);
 		}
 		// motorInput moves by motorInputIncr per step (0.01, so about 100 steps from 0 to 1),
 		// toward +1 in forward gear or -1 in reverse. When not accelerating, motorInput drops to
@@ -253,15 +253,11 @@ public class Car : MonoBehaviour
 		// 45-degree yaw, and the rear wheels get the mirrored angle.
 		if (frontWheelSteering)
 		{
-			Quaternion quaternion;
-			wheelFL.localRotation = (quaternion = Quaternion.LookRotation(new Vector3(steeringInput * (steeringAngle / 90f), 0f, 1f + -1f * Mathf.Abs(steeringInput * (steeringAngle / 90f)))));
-			wheelFR.localRotation = quaternion;
+			wheelFL.localRotation = wheelFR.localRotation = Quaternion.LookRotation(new Vector3(steeringInput * (steeringAngle / 90f), 0f, 1f - Mathf.Abs(steeringInput * (steeringAngle / 90f))));
 		}
 		if (rearWheelSteering)
 		{
-			Quaternion quaternion;
-			wheelBL.localRotation = (quaternion = Quaternion.LookRotation(new Vector3((0f - steeringInput) * (steeringAngle / 90f), 0f, 1f + -1f * Mathf.Abs(steeringInput * (steeringAngle / 90f)))));
-			wheelBR.localRotation = quaternion;
+			wheelBL.localRotation = wheelBR.localRotation = Quaternion.LookRotation(new Vector3(-steeringInput * (steeringAngle / 90f), 0f, 1f - Mathf.Abs(steeringInput * (steeringAngle / 90f))));
 		}
 		if (frontWheelDrive || rearWheelDrive)
 		{
@@ -281,20 +277,20 @@ public class Car : MonoBehaviour
 			// Acceleration and drag apply only while motorSpeed is strictly inside
 			// (-maxReverseSpeed, maxMotorSpeed); outside that range only coasting and braking
 			// change it.
-			if (motorSpeed < maxMotorSpeed && motorSpeed > 0f - maxReverseSpeed)
+			if (motorSpeed < maxMotorSpeed && motorSpeed > -maxReverseSpeed)
 			{
 				motorSpeed += motorInput * motorAccel / motorMass * Time.fixedDeltaTime;
 			}
 			if (frontWheelDrive)
 			{
 				// The wheels receive this step's speed before drag is taken off.
-				scriptWheelFL.speed = (scriptWheelFR.speed = motorSpeed);
+				scriptWheelFL.speed = scriptWheelFR.speed = motorSpeed;
 			}
 			if (rearWheelDrive)
 			{
-				scriptWheelBL.speed = (scriptWheelBR.speed = motorSpeed);
+				scriptWheelBL.speed = scriptWheelBR.speed = motorSpeed;
 			}
-			if (motorSpeed < maxMotorSpeed && motorSpeed > 0f - maxReverseSpeed)
+			if (motorSpeed < maxMotorSpeed && motorSpeed > -maxReverseSpeed)
 			{
 				// Drag example: speed 20, torque 1.33 and a step of 0.02 remove 20 × 1 / 1.33 ×
 				// 0.02 = 0.3.
@@ -351,7 +347,7 @@ public class Car : MonoBehaviour
 			ContactPoint contactPoint = collision.contacts[0];
 			Quaternion rotation = Quaternion.LookRotation(Vector3.down);
 			Vector3 point = contactPoint.point;
-			UnityEngine.Object.Instantiate(explosionPrefab, point, rotation);
+			Instantiate(explosionPrefab, point, rotation);
 			point.x++;
 			point.y += 8f;
 			point.z += 2f;
