@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 public class DoNotDestroyOnLoad : MonoBehaviour
@@ -14,11 +13,11 @@ public class DoNotDestroyOnLoad : MonoBehaviour
 		if (instanceRef == null)
 		{
 			instanceRef = this;
-			UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+			DontDestroyOnLoad(gameObject);
 		}
 		else
 		{
-			UnityEngine.Object.DestroyImmediate(base.gameObject);
+			DestroyImmediate(gameObject);
 		}
 	}
 }

@@ -36,10 +36,10 @@ public class FPSCounter : MonoBehaviour
 	{
 		frames += 1f;
 		float realtimeSinceStartup = Time.realtimeSinceStartup;
-		float num = realtimeSinceStartup - lastSample;
+		float interval = realtimeSinceStartup - lastSample;
 		lastSample = realtimeSinceStartup;
-		timeleft -= num;
-		accum += 1f / num;
+		timeleft -= interval;
+		accum += 1f / interval;
 		if (timeleft <= 0f)
 		{
 			fps = accum / frames;

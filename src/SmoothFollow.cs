@@ -69,10 +69,10 @@ public class SmoothFollow : MonoBehaviour {
 		transform.position = target.position;
 		transform.position -= currentRotation * Vector3.forward * distance;
 		
-        Vector3 tmppostion = transform.position;
+        Vector3 tmpPosition = transform.position;
 		// Set the height of the camera
-		tmppostion.y = currentHeight;
-        transform.position = tmppostion;
+		tmpPosition.y = currentHeight;
+        transform.position = tmpPosition;
 		
 		// Always look at the target
 		transform.LookAt (target);

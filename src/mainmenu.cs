@@ -186,7 +186,6 @@ public class mainmenu : MonoBehaviour
 	}
 
 	public void processButtonsLevelDown(ObserverTouch source) {
-		string btnName = source.TouchCollider.name;
 		GameObject goLevel = source.TouchCollider.gameObject;
 		if(!isLoading && !isAnimat) {
 			animPunchScale(goLevel,0.5f);
@@ -195,7 +194,6 @@ public class mainmenu : MonoBehaviour
 	}
 	
 	public void processButtonsLevelUp(ObserverTouch source) {
-		string btnName = source.TouchCollider.name;
 		int level = System.Array.IndexOf(levels, source.TouchCollider.gameObject);
 		if(!isLoading && !isAnimat && CommonFunctions.getGameDictionaryData("level"+level+"player"+selectedCar+"locked") != "yes") {
 			isLoading = true;
@@ -209,9 +207,9 @@ public class mainmenu : MonoBehaviour
 	}
 
 	public void processButtonsPopupDown(ObserverTouch source) {
-		GameObject goLevel = source.TouchCollider.gameObject;
+		GameObject goButton = source.TouchCollider.gameObject;
 		if(!isAnimat){
-			animPunchScale(goLevel,0.5f);
+			animPunchScale(goButton,0.5f);
 			auButton.Play();
 		}
 	}
@@ -258,7 +256,6 @@ public class mainmenu : MonoBehaviour
 	}
 
 	public void processButtonsDown(ObserverTouch source) {
-		string btnName = source.TouchCollider.name;
 		GameObject goButton = source.TouchCollider.gameObject;
 		if(!isLoading && !isAnimat) {
 			animPunchScale(goButton,0.5f);
