@@ -42,7 +42,7 @@ public class mainmenu : MonoBehaviour
 	private bool blnSound;
 	private float[] camposZ = new float[]{-35,-17,3,23.5f,42};
 	private float[] camposY = new float[]{1.71f,2.5f,2.5f,2.5f,2.5f};
-	public GameObject[,] goWall = new GameObject[5,3];
+	public GameObject[,] goWall = new GameObject[CommonFunctions.totalPlayerTrucks,3];
 	
 	//Menu Section
 	public GameObject goMenuUI;
