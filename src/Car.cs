@@ -204,10 +204,6 @@ public class Car : MonoBehaviour
 		// toward +1 in forward gear or -1 in reverse. When not accelerating, motorInput drops to
 		// zero and motorSpeed drifts toward zero, by 0.1 per step when positive and 0.05 when
 		// negative.
-		if (!objControls.isAccelerate)
-		{
-			motorInput = 0f;
-		}
 		if (objControls.isAccelerate)
 		{
 			if (controls.isGearFwd && motorInput <= 1f)
@@ -219,13 +215,17 @@ public class Car : MonoBehaviour
 				motorInput -= motorInputIncr;
 			}
 		}
-		else if (motorSpeed > 0f)
+		else
 		{
-			motorSpeed -= 0.1f;
-		}
-		else if (motorSpeed != 0f)
-		{
-			motorSpeed += 0.05f;
+			motorInput = 0f;
+			if (motorSpeed > 0f)
+			{
+				motorSpeed -= 0.1f;
+			}
+			else if (motorSpeed != 0f)
+			{
+				motorSpeed += 0.05f;
+			}
 		}
 		// With the default increment, braking takes 0.15 per step off the magnitude of motorSpeed
 		// and clamps at zero, so it never flips direction.
